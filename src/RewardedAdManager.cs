@@ -4,8 +4,8 @@ using UnityEngine;
 using Invector.CharacterController;
 
 /// <summary>
-/// Records which reward the ad grants. GiveReward pays only money, 50 cash, and only once
-/// isAdAvailable is set elsewhere.
+/// Shows a rewarded video and records which reward it grants. GiveReward pays only money, 50 cash,
+/// once the video is reported watched.
 /// </summary>
 public class RewardedAdManager : MonoBehaviour
 {
@@ -30,6 +30,7 @@ public class RewardedAdManager : MonoBehaviour
     public void ShowRewardedAd (int type)
 	{
 			rewardType = (RewardType)type;
+			ConsoliAds.Instance.ShowRewardedVideo (() => { isAdAvailable = true; StartCoroutine (GiveReward ()); });
 	}
 
 	public IEnumerator GiveReward ()
