@@ -83,10 +83,6 @@ public class GameManager : MonoBehaviour
         player_Cam.GetComponent<v3rdPersonCamera>().lerpState.defaultDistance = 4;
 
 		cashEarned							= PlayerPrefs.GetFloat	("CashEarned", 100);
-
-        // This overwrites the saved cash just loaded, so every level starts with 500 no matter
-        // what PlayerPrefs holds.
-        cashEarned = 500f;
 		uicontroller.cash_text_UI.GetComponent<Text> ().text = cashEarned 					+ "$";
 
 		if(!hideTimerUI)

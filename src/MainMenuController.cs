@@ -75,12 +75,11 @@ public class MainMenuController : MonoBehaviour
 	public IEnumerator MainMenuAd()
     {
 		Debug.Log("Main MEnu");
-		// The wait doesn't skip the ad, so the interstitial shows whatever ShowAds holds.
 		if (PlayerPrefs.GetInt("ShowAds") == 0)
 		{
             yield return new WaitForSeconds(0);
+			ConsoliAds.Instance.ShowInterstitial(0);
         }
-		ConsoliAds.Instance.ShowInterstitial(0);
 		
 	}
 
@@ -228,9 +227,8 @@ public class MainMenuController : MonoBehaviour
 
 	public void RewardComplete ()
 	{
-		// Stops one short of the total: with 10 levels, rewards unlock up to 9. UnlockedAllLevels
-		// sets the full count.
-		if (LevelsUnlocked < allLevels.Length-1)
+		// Unlocks one more level, up to all of them.
+		if (LevelsUnlocked < allLevels.Length)
 		{
 			Debug.Log("RewardComplete" + PlayerPrefs.GetInt("LevelsUnlocked",1));
 			PlayerPrefs.SetInt ("LevelsUnlocked", PlayerPrefs.GetInt ("LevelsUnlocked", 1) + 1);
