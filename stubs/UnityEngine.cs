@@ -47,7 +47,7 @@ namespace UnityEngine
 			foreach (var f in typeof (T).GetFields (BindingFlags.Public | BindingFlags.Instance))
 			{
 				Type t = f.FieldType;
-				if (f.GetValue (component) == null && !typeof (Object).IsAssignableFrom (t) && t != typeof (string) && (t.IsArray || t.IsSerializable || t.IsGenericType))
+				if (f.GetValue (component) == null && !typeof (Object).IsAssignableFrom (t) && t != typeof (string) && (t.IsArray || t.IsGenericType || t.IsDefined (typeof (SerializableAttribute), false)))
 					f.SetValue (component, t.IsArray ? Array.CreateInstance (t.GetElementType (), 0) : Activator.CreateInstance (t));
 			}
 			components.Add (component);
