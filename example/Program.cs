@@ -47,10 +47,16 @@ public static class Program
 		else if (command == "show" && arg == null)
 			Show ();
 		else if (command == "show")
-			foreach (var c in Find (arg).components)
-				Console.WriteLine (c.GetType ().Name + ": " + string.Join (", ", c.GetType ().GetFields ().Where (f => !f.IsStatic).Select (f => f.Name + " = " + Format (f.GetValue (c)))));
+			ShowFields (Find (arg));
 		else
 			Press (command, arg);
+	}
+
+	static void ShowFields (GameObject o)
+	{
+		Console.WriteLine (o.name + (o.activeInHierarchy ? " (active)" : " (inactive)"));
+		foreach (var c in o.components)
+			Console.WriteLine (c.GetType ().Name + ": " + string.Join (", ", c.GetType ().GetFields ().Where (f => !f.IsStatic).Select (f => f.Name + " = " + Format (f.GetValue (c)))));
 	}
 
 	// Presses the button wired to Type.Method on the loaded scene's component of that type.
