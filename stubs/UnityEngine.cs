@@ -149,7 +149,7 @@ namespace UnityEngine
 		internal static int frameCount, sceneToLoad = -1;
 
 		/// <summary>Calls a method by name, private too, as Unity calls its messages; null when there is none.</summary>
-		public static object Send (object target, string methodName, params object[] args)
+		internal static object Send (object target, string methodName, params object[] args)
 		{
 			MethodInfo m = target.GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			return m?.Invoke (target, BindingFlags.DoNotWrapExceptions, null, args, null);
