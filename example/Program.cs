@@ -56,8 +56,10 @@ public static class Program
 	{
 		Console.WriteLine (o.name + (o.activeInHierarchy ? " (active)" : " (inactive)"));
 		foreach (var c in o.components)
-			Console.WriteLine (c.GetType ().Name + ": " + string.Join (", ", c.GetType ().GetFields ().Where (f => !f.IsStatic).Select (f => f.Name + " = " + Format (f.GetValue (c)))));
+			Console.WriteLine (c.GetType ().Name + ": " + Fields (c));
 	}
+
+	static string Fields (object value) => string.Join (", ", value.GetType ().GetFields ().Where (f => !f.IsStatic).Select (f => f.Name + " = " + Format (f.GetValue (value))));
 
 	// Presses the button wired to Type.Method on the loaded scene's component of that type.
 	static void Press (string command, string arg)
@@ -92,6 +94,6 @@ public static class Program
 		Object o => o.name,
 		string or System.ValueType => value.ToString (),
 		IEnumerable list => "[" + string.Join (", ", list.Cast<object> ().Select (Format)) + "]",
-		_ => "{" + string.Join (", ", value.GetType ().GetFields ().Select (f => f.Name + " = " + Format (f.GetValue (value)))) + "}",
+		_ => "{" + Fields (value) + "}",
 	};
 }
