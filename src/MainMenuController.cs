@@ -119,7 +119,7 @@ public class MainMenuController : MonoBehaviour
 
 	/// <summary>
 	/// The fade panel toggles closed and open around each panel swap. The loading screen stays up 3
-	/// s while the first interstitial is requested.
+	/// s while the first interstitial is requested when ShowAds is 0.
 	/// </summary>
 	public IEnumerator MMToLS()
 	{
@@ -150,7 +150,8 @@ public class MainMenuController : MonoBehaviour
 	public IEnumerator loading1Ad()
     {
 		yield return new WaitForSeconds(0);
-		ConsoliAds.Instance.ShowInterstitial(1);
+		if(PlayerPrefs.GetInt("ShowAds") == 0)
+			ConsoliAds.Instance.ShowInterstitial(1);
 		Debug.Log("Loading 1");
 	}
 

@@ -128,9 +128,11 @@ public class MenuTests
 	{
 		Load (0, () => PlayerPrefs.SetInt ("ShowAds", 1));
 		Menu.CallMainMenuAd ();
+		Menu.PlayButton ();
 		Menu.LoadLevel (1);
 		Engine.Run (4.5f);
 		Assert.Equal (0, Count ("ConsoliAds: interstitial 0"));
+		Assert.Equal (0, Count ("ConsoliAds: interstitial 1"));
 		Assert.Equal (0, Count ("ConsoliAds: interstitial 2"));
 		Assert.Equal (1, Count ("Loading 2"));
 	}
