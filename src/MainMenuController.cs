@@ -246,6 +246,7 @@ public class MainMenuController : MonoBehaviour
 	public void UnlockedAllLevels ()
 	{
 		PlayerPrefs.SetInt ("LevelsUnlocked", allLevels.Length);
+		LevelsUnlocked = allLevels.Length;
 		for (int i = 0; i < allLevels.Length; i++)
 		{
 			allLevels [i].GetComponent<Button> ().interactable = true;

@@ -69,6 +69,7 @@ public class MenuTests
 		Assert.False (On ("Level3"));
 		Assert.Equal (2, PlayerPrefs.GetInt ("LevelsUnlocked"));
 		Menu.UnlockedAllLevels ();
+		Menu.RewardComplete ();
 		Assert.True (On ("Level5"));
 		Assert.Equal (5, PlayerPrefs.GetInt ("LevelsUnlocked"));
 	}
