@@ -238,7 +238,6 @@ public class GameManager : MonoBehaviour
 			if (currentItem.Item_Type == vHealthItem.ItemType.Food)
 			{
 				vCharacter healthToUseHandle = player.GetComponent<vCharacter> ();
-				float healthToBeFilled 	= healthToUseHandle.currentHealth + currentItem.value;
 				
 				// Food is used only below max health, and health is added without clamping, so it
 				// can exceed maxHealth.
