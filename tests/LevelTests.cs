@@ -7,7 +7,7 @@ using static Play;
 public class LevelTests
 {
 	[Fact]
-	public void L1_LevelStartsWithTheSavedCashTheTimerAndTheCamera ()
+	public void LevelStartsWithTheSavedCashTheTimerAndTheCamera ()
 	{
 		Load (1, () => PlayerPrefs.SetFloat ("CashEarned", 700));
 		Assert.Equal ("700$", Text ("Cash"));
@@ -18,7 +18,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L2_TimerCountsDownHoldsAndFailsTheLevelOnce ()
+	public void TimerCountsDownHoldsAndFailsTheLevelOnce ()
 	{
 		Load (1);
 		Engine.Run (1.5f);
@@ -38,7 +38,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L3_ThunderFlashesEveryFiveRealSeconds ()
+	public void ThunderFlashesEveryFiveRealSeconds ()
 	{
 		Load (1);
 		RenderSettings.ambientLight = default;
@@ -52,7 +52,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L4_CashIsAddedWithASoundSavedAndRemoved ()
+	public void CashIsAddedWithASoundSavedAndRemoved ()
 	{
 		Load (1);
 		GM.AddCash (50);
@@ -64,7 +64,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L5_LockPicksAreAddedAndRemoved ()
+	public void LockPicksAreAddedAndRemoved ()
 	{
 		Load (1);
 		GM.AddLockPick (5);
@@ -73,7 +73,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L6_KillingAllEnemiesCompletesTheLevel ()
+	public void KillingAllEnemiesCompletesTheLevel ()
 	{
 		Load (1);
 		GM.EnemyKilled ();
@@ -87,7 +87,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L7_FoodIsBoughtInRangeAndCanBeBoughtAgainASecondLater ()
+	public void FoodIsBoughtInRangeAndCanBeBoughtAgainASecondLater ()
 	{
 		Load (1);
 		Enter ("FoodStall");
@@ -107,7 +107,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L8_LevelEndsShowTheirPanelsAfterTheDelay ()
+	public void LevelEndsShowTheirPanelsAfterTheDelay ()
 	{
 		Load (1);
 		GM.LevelComplete_Direct (2);
@@ -122,7 +122,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L9_PauseStopsGameTimeAndResumeRestartsIt ()
+	public void PauseStopsGameTimeAndResumeRestartsIt ()
 	{
 		Load (1);
 		GM.PauseGame (0);
@@ -135,7 +135,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L10_PlayerButtonsToggleWalkLockPickAndAct ()
+	public void PlayerButtonsToggleWalkLockPickAndAct ()
 	{
 		Load (1);
 		var motor = GM.player.GetComponent<vTopDownController> ();
@@ -154,7 +154,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L11_ConversationShowsItsLinesAndEnds ()
+	public void ConversationShowsItsLinesAndEnds ()
 	{
 		Load (1);
 		Enter ("ConversationArea");
@@ -168,7 +168,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L12_GuitarAndPianoPlayAndReturnAndTheTableWorksWhileHeld ()
+	public void GuitarAndPianoPlayAndReturnAndTheTableWorksWhileHeld ()
 	{
 		Load (1);
 		Enter ("Guitar");
@@ -201,7 +201,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L13_HeldZoomInStepsToTheNearestDistanceAndDisablesItsButton ()
+	public void HeldZoomInStepsToTheNearestDistanceAndDisablesItsButton ()
 	{
 		Load (1);
 		var camera = Find ("PlayerCamera").GetComponent<v3rdPersonCamera> ().lerpState;
@@ -215,7 +215,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L14_BrakeRampsTheDragUntilReleasedAndStopsAt20 ()
+	public void BrakeRampsTheDragUntilReleasedAndStopsAt20 ()
 	{
 		Load (1);
 		var car = Find ("Car").GetComponent<Rigidbody> ();
@@ -231,7 +231,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L15_WatchedRewardedVideoPays50CashASecondLater ()
+	public void WatchedRewardedVideoPays50CashASecondLater ()
 	{
 		Load (1);
 		Find ("RewardedAd").GetComponent<RewardedAdManager> ().ShowRewardedAd (1);

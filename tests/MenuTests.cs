@@ -7,7 +7,7 @@ public class MenuTests
 	static MainMenuController Menu => MainMenuController.MMC;
 
 	[Fact]
-	public void M1_MenuFadesInAnimatesItsItemsAndUnlocksTheSavedLevels ()
+	public void MenuFadesInAnimatesItsItemsAndUnlocksTheSavedLevels ()
 	{
 		Load (0, () => PlayerPrefs.SetInt ("LevelsUnlocked", 2));
 		Assert.False (Active ("FadePanel"));
@@ -19,7 +19,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M2_MainMenuAdShowsInterstitial0 ()
+	public void MainMenuAdShowsInterstitial0 ()
 	{
 		Load (0);
 		Menu.CallMainMenuAd ();
@@ -28,7 +28,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M3_PlayGoesThroughLoadingToLevelSelectAndBackReturns ()
+	public void PlayGoesThroughLoadingToLevelSelectAndBackReturns ()
 	{
 		Load (0);
 		Menu.PlayButton ();
@@ -46,7 +46,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M4_LoadLevelLogsHidesTheBannerShowsAnAdAndLoadsTheScene ()
+	public void LoadLevelLogsHidesTheBannerShowsAnAdAndLoadsTheScene ()
 	{
 		Load (0);
 		Menu.LoadLevel (3);
@@ -61,7 +61,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M5_RewardUnlocksOneMoreLevelAndUnlockAllUnlocksAll ()
+	public void RewardUnlocksOneMoreLevelAndUnlockAllUnlocksAll ()
 	{
 		Load (0);
 		Menu.RewardComplete ();
@@ -75,7 +75,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M6_SettingsOpenAndCloseAndQualitySwapsTheButtons ()
+	public void SettingsOpenAndCloseAndQualitySwapsTheButtons ()
 	{
 		Load (0);
 		Menu.Settings ();
@@ -93,7 +93,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M7_LinksOpenTheStoreOrPolicyAndLogAnalytics ()
+	public void LinksOpenTheStoreOrPolicyAndLogAnalytics ()
 	{
 		Load (0);
 		Menu.More ();
@@ -107,7 +107,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M8_ExitQuitsTheGame ()
+	public void ExitQuitsTheGame ()
 	{
 		Load (0);
 		Menu.ExitFromMain ();
